@@ -15,7 +15,6 @@ using System.Security.Cryptography.X509Certificates;
 using System.Security.Permissions;
 
 using MelneTra.Model;
-using MelneTra.APIHelperService;
 using MelneTra.Windows;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

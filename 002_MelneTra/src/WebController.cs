@@ -62,9 +62,10 @@ public class WebController
 
     }
 
-    public async static Task<string> ReqeustGetAsync(string ServiceUrl, System.Net.CookieContainer Cookies, Encoding enCoding, Dictionary<string, string> HeaderDatas, CancellationToken cancellationToken)
+    public async static Task<string> ReqeustGetAsync(string ServiceUrl, System.Net.CookieContainer cookies = null, Encoding enCoding = null, Dictionary<string, string> HeaderDatas = null, CancellationToken cts = default)
     {
         string ReturnData = string.Empty;
+        enCoding = enCoding ?? Encoding.UTF8;
 
         try
         {
@@ -75,9 +76,9 @@ public class WebController
             Request.Method = "GET";
 
             Request.ContentType = "application/x-www-form-urlencoded";
-            if (Cookies != null)
+            if (cookies != null)
             {
-                Request.CookieContainer = Cookies;
+                Request.CookieContainer = cookies;
             }
 
             if (HeaderDatas != null)
@@ -94,7 +95,7 @@ public class WebController
             }
 
 
-            using (cancellationToken.Register(() => Request.Abort(), useSynchronizationContext: false))
+            using (cts.Register(() => Request.Abort(), useSynchronizationContext: false))
             {
                 using (var response = await Request.GetResponseAsync() as System.Net.HttpWebResponse)
                 {
@@ -122,9 +123,10 @@ public class WebController
         return ReturnData;
     }
 
-    public async static Task<string> ReqeustPostAsync(Object PostData, string ServiceUrl, System.Net.CookieContainer Cookies, Encoding enCoding, Dictionary<string, string> HeaderDatas, CancellationToken cancellationToken)
+    public async static Task<string> ReqeustPostAsync(Object PostData, string ServiceUrl, System.Net.CookieContainer cookies = null, Encoding enCoding = null, Dictionary<string, string> HeaderDatas = null, CancellationToken cts = default)
     {
         ServicePointManager.DefaultConnectionLimit = 600000;
+        enCoding = enCoding ?? Encoding.UTF8;
 
         string ReturnData = string.Empty;
         try
@@ -150,8 +152,8 @@ public class WebController
             Request.Method = "POST";
             Request.ContentLength = data.Length;
             Request.ContentType = "application/x-www-form-urlencoded";
-            if (Cookies != null)
-                Request.CookieContainer = Cookies;
+            if (cookies != null)
+                Request.CookieContainer = cookies;
 
             if (HeaderDatas != null)
             {
@@ -166,7 +168,7 @@ public class WebController
 
             }
 
-            using (cancellationToken.Register(() => Request.Abort(), useSynchronizationContext: false))
+            using (cts.Register(() => Request.Abort(), useSynchronizationContext: false))
             {
                 using (var stream = Request.GetRequestStream())
                 {
@@ -174,7 +176,7 @@ public class WebController
                 }
             }
 
-            using (cancellationToken.Register(() => Request.Abort(), useSynchronizationContext: false))
+            using (cts.Register(() => Request.Abort(), useSynchronizationContext: false))
             {
                 using (var response = await Request.GetResponseAsync() as System.Net.HttpWebResponse)
                 {
@@ -264,8 +266,9 @@ public class WebController
     }
 
 
-    public static string GET(string url, System.Net.CookieContainer cookies, Encoding en_type, string Referer, Dictionary<string, string> headers, int timeout = 600000)
+    public static string GET(string url, System.Net.CookieContainer cookies = null, Encoding en_type = null, string Referer = null, Dictionary<string, string> headers = null, int timeout = 600000)
     {
+        en_type = en_type ?? Encoding.UTF8;
         try
         {
             System.Net.HttpWebRequest Request = null;
@@ -662,8 +665,9 @@ public class WebController
     }
 
 
-    public static string POST(object POSTDATA, string url, string Referer, System.Net.CookieContainer cookieContainer, Encoding encoding, Dictionary<string, string> headers, int Timeout = 600000)
+    public static string POST(object POSTDATA, string url, string Referer = null, System.Net.CookieContainer cookies = null, Encoding encoding = null, Dictionary<string, string> headers = null, int Timeout = 600000)
     {
+        encoding = encoding ?? Encoding.UTF8;
         System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls |
                 System.Net.SecurityProtocolType.Tls11 |
                 System.Net.SecurityProtocolType.Tls12;
@@ -696,8 +700,8 @@ public class WebController
 
             request.ContentLength = buffer.Length;
             request.ContentType = "application/x-www-form-urlencoded";
-            if (cookieContainer != null)
-                request.CookieContainer = cookieContainer;
+            if (cookies != null)
+                request.CookieContainer = cookies;
 
 
             if (headers != null)

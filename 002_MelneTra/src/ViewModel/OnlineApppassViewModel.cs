@@ -16,7 +16,7 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using MelneTra.Helper;
 using MelneTra.Model;
-using MelneTra.View;
+using MelneTra.Views;
 
 namespace MelneTra.ViewModel
 {
@@ -541,7 +541,7 @@ namespace MelneTra.ViewModel
                 // still filled in afterwards.
                 if (repData.IsLogout)
                 {
-                    _mainWindowModel.LogoutProgress(IsOnline:false);
+                    _mainWindowModel.LogoutProgress(IsExitApplication: false);
                 }
 
                 foreach (TunnelGroupData tunnelGroupData in repData.Data as List<TunnelGroupData>)

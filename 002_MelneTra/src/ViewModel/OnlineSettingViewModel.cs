@@ -7,7 +7,6 @@ using System.Windows.Input;
 using Newtonsoft.Json;
 using System.Windows;
 using System.Windows.Controls;
-using MelneTra.Properties;
 using System.Web;
 using Hardcodet.Wpf.TaskbarNotification;
 using System.Windows.Threading;

@@ -1,0 +1,7 @@
+namespace MelneTra
+{
+    public interface IPageViewModel
+    {
+        string Name { get; }
+    }
+}

@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Interop;
+using Tools;
+
+namespace MelneTra
+{
+    public partial class MainWindow : Window
+    {
+        public MainWindow()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// The window has no system frame: pressing the title bar hands the drag to Windows as if
+        /// the caption had been pressed.
+        /// </summary>
+        private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
+        {
+            ContorlsEvent.ReleaseCapture();
+            ContorlsEvent.SendMessage(new WindowInteropHelper(this).Handle, ContorlsEvent.WM_NCLBUTTONDOWN, ContorlsEvent.HT_CAPTION, 0);
+        }
+    }
+}
