@@ -12,25 +12,18 @@ namespace MelneTra.ViewModel
     /// Page 3: the account's devices, shown when a login finds them all in use; one or all of them
     /// can be deleted to free a place for this PC.
     /// </summary>
-    public class DeviceManageViewModel : ObservableObject, IPageViewModel
+    public class DeviceManageViewModel : WorkerViewModel, IPageViewModel
     {
-        protected MainWindowModel _mainWindowModel;
-
         public virtual string Name
         {
             get { return "DeviceManageViewModel"; }
         }
 
-        public DeviceManageViewModel(MainWindowModel mainWindowModel)
+        public DeviceManageViewModel(MainWindowModel mainWindowModel) : base(mainWindowModel)
         {
-            _mainWindowModel = mainWindowModel;
         }
 
-        public Thread LoadWorker;
-
-        bool _IsLoadVisible = false;
         ObservableCollection<DeviceData> _DeviceDatas = new ObservableCollection<DeviceData>();
-        public bool IsLoadVisible { get { return _IsLoadVisible; } set { _IsLoadVisible = value; OnPropertyChanged("IsLoadVisible"); } }
         public ObservableCollection<DeviceData> DeviceDatas { get { return _DeviceDatas; } set { _DeviceDatas = value; OnPropertyChanged("DeviceDatas"); } }
 
         ICommand _DeleteDeviceCommand, _DeleteAllDeviceCommand, _BackViewCommand;
@@ -40,7 +33,7 @@ namespace MelneTra.ViewModel
 
         public void Initialize()
         {
-            RunWorker(() => true);
+            RunWorker(LoadDevices);
         }
 
         public virtual void Close()
@@ -51,23 +44,20 @@ namespace MelneTra.ViewModel
 
         public void DisPose()
         {
-            // A logout that the worker itself starts runs this on the worker: it is not stopped.
-            if (LoadWorker != null && LoadWorker.IsAlive && LoadWorker != Thread.CurrentThread)
-                LoadWorker.Abort();
-            IsLoadVisible = false;
-            Module_Main._MainWindow.Dispatcher.Invoke(new Action(() => DeviceDatas.Clear()));
+            DisPoseWorker();
+            OnUIThread(() => DeviceDatas.Clear());
         }
 
         public void DeleteDevice(DeviceData deviceData)
         {
             if (deviceData == null || !AskDelete()) return;
-            RunWorker(() => CheckReply(APIHelper.SetMobileDeviceDel(deviceData)));
+            RunWorker(() => AfterDelete(APIHelper.SetMobileDeviceDel(deviceData)));
         }
 
         public void DeleteAllDevice()
         {
             if (DeviceDatas.Count == 0 || !AskDelete()) return;
-            RunWorker(() => CheckReply(APIHelper.SetMobileAllDeviceDel()));
+            RunWorker(() => AfterDelete(APIHelper.SetMobileAllDeviceDel()));
         }
 
         private static bool AskDelete()
@@ -79,58 +69,33 @@ namespace MelneTra.ViewModel
         /// <summary>
         /// A deletion the service refused shows its message; the list is reloaded either way.
         /// </summary>
-        private static bool CheckReply(RepData rd)
+        private void AfterDelete(RepData rd)
         {
-            if (!rd.IsLogout && rd.Data.ToString() != "Y")
-                SignupViewModel.ShowReply(rd);
-            return !rd.IsLogout;
+            if (IsLoggedOut(rd)) return;
+            if (rd.Data.ToString() != "Y")
+                ShowReply(rd);
+            LoadDevices();
         }
 
         /// <summary>
-        /// Runs the work, then reloads the devices, on the page's worker; a reply that says the
-        /// session is over logs out instead.
+        /// Runs on the worker; marks this PC among the account's devices.
         /// </summary>
-        private void RunWorker(Func<bool> work)
+        private void LoadDevices()
         {
-            if (LoadWorker != null && LoadWorker.IsAlive)
+            RepData rd = APIHelper.GetMobileDevice();
+            if (IsLoggedOut(rd)) return;
+            if (rd.IsExcept)
+                ShowReply(rd);
+            List<DeviceData> deviceDatas = rd.Data as List<DeviceData>;
+            OnUIThread(() =>
             {
-                Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("PYAIAM", Module_Main.cultureInfo));
-                return;
-            }
-            LoadWorker = new Thread(() =>
-            {
-                IsLoadVisible = true;
-                try
+                DeviceDatas.Clear();
+                foreach (DeviceData deviceData in deviceDatas)
                 {
-                    RepData rd = work() ? APIHelper.GetMobileDevice() : new RepData() { IsLogout = true };
-                    if (rd.IsLogout)
-                    {
-                        IsLoadVisible = false;
-                        _mainWindowModel.LogoutProgress(false);
-                        return;
-                    }
-                    if (rd.IsExcept)
-                        SignupViewModel.ShowReply(rd);
-                    List<DeviceData> deviceDatas = rd.Data as List<DeviceData>;
-                    Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
-                    {
-                        DeviceDatas.Clear();
-                        foreach (DeviceData deviceData in deviceDatas)
-                        {
-                            deviceData.SetIsMine();
-                            DeviceDatas.Add(deviceData);
-                        }
-                    }));
+                    deviceData.SetIsMine();
+                    DeviceDatas.Add(deviceData);
                 }
-                catch (ThreadAbortException) { }
-                catch (Exception e)
-                {
-                    Module_Main.SaveExceptionMessage(e.ToString());
-                }
-                IsLoadVisible = false;
-            })
-            { IsBackground = true };
-            LoadWorker.Start();
+            });
         }
     }
 }

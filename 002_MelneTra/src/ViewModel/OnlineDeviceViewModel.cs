@@ -1,25 +1,23 @@
 namespace MelneTra.ViewModel
 {
-    public class OnlineDeviceViewModel : ObservableObject, IPageViewModel
+    /// <summary>
+    /// Devices, reached from the menu: the device clean-up page, whose back button returns home.
+    /// </summary>
+    public class OnlineDeviceViewModel : DeviceManageViewModel
     {
-        MainWindowModel _mainWindowModel;
-
-        public string Name
+        public override string Name
         {
             get { return "OnlineDeviceViewModel"; }
         }
 
-        public OnlineDeviceViewModel(MainWindowModel mainWindowModel)
-        {
-            _mainWindowModel = mainWindowModel;
-        }
-
-        public void Initialize()
+        public OnlineDeviceViewModel(MainWindowModel mainWindowModel) : base(mainWindowModel)
         {
         }
 
-        public void DisPose()
+        public override void Close()
         {
+            DisPose();
+            _mainWindowModel.onlineMainViewModel.VisibleIDX = 0;
         }
     }
 }

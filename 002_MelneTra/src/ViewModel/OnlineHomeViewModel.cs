@@ -1,3 +1,7 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Input;
+using MelneTra.Model;
 using Shadowsocks.Controller;
 
 namespace MelneTra.ViewModel
@@ -10,6 +14,9 @@ namespace MelneTra.ViewModel
         public ShadowsocksController SSRController { get; set; } = null;
     }
 
+    /// <summary>
+    /// Home: the server list panel of the countries that have servers.
+    /// </summary>
     public class OnlineHomeViewModel : ObservableObject, IPageViewModel
     {
         MainWindowModel _mainWindowModel;
@@ -46,6 +53,33 @@ namespace MelneTra.ViewModel
                 _IsOpenServerList = value;
                 OnPropertyChanged("IsOpenServerList");
             }
+        }
+
+        private List<CountryData> _CountryDatas = new List<CountryData>();
+        public List<CountryData> CountryDatas
+        {
+            get { return _CountryDatas; }
+            set
+            {
+                _CountryDatas = value;
+                OnPropertyChanged("CountryDatas");
+            }
+        }
+
+        private ICommand _OpenServerListCommand;
+        public ICommand OpenServerListCommand { get { return _OpenServerListCommand ?? (_OpenServerListCommand = new RelayCommand(p => OpenServerList())); } }
+
+        /// <summary>
+        /// Lists the countries that the login filled with servers, in a panel beside the page.
+        /// </summary>
+        public void OpenServerList()
+        {
+            CountryDatas = _mainWindowModel.countryDatas.Where(x => x.serverDatas.Count > 0).ToList();
+            foreach (CountryData countryData in CountryDatas)
+                countryData.ServerDataCnt = countryData.serverDatas.Count;
+            IsVisibleServerlist = true;
+            IsOpenServerList = true;
+            Module_Main._MainWindow.Width = 1080;
         }
 
         public void DisPose()

@@ -1,5 +1,12 @@
+using System;
+using System.Windows.Input;
+
 namespace MelneTra.ViewModel
 {
+    /// <summary>
+    /// Page 4. VisibleIDX picks the sub-page: 0 home, 1 settings, 2 FAQ, 3 notices, 4 plans, 5 my
+    /// info, 6 questions, 7 devices, 8 split tunnelling.
+    /// </summary>
     public class OnlineMainViewModel : ObservableObject, IPageViewModel
     {
         MainWindowModel _mainWindowModel;
@@ -53,13 +60,46 @@ namespace MelneTra.ViewModel
             set
             {
                 _VisibleIDX = value;
+                // The child is initialized before it is shown, so its view reads what it loaded.
+                if (_VisibleIDX == 1) onlineSettingViewModel.Initialize();
+                else if (_VisibleIDX == 2) onlineFaqViewModel.Initialize();
+                else if (_VisibleIDX == 3) onlineNoticeViewModel.Initialize();
+                else if (_VisibleIDX == 4) onlineChargeViewModel.Initialize();
+                else if (_VisibleIDX == 5) onlineMyinfoViewModel.Initialize();
+                else if (_VisibleIDX == 6) onlineConsultViewModel.Initialize();
+                else if (_VisibleIDX == 7) onlineDeviceViewModel.Initialize();
+                else if (_VisibleIDX == 8) onlineApppassViewModel.Initialize();
+                CurrentSubPageViewModel = new object[] { onlineHomeViewModel, onlineSettingViewModel, onlineFaqViewModel, onlineNoticeViewModel,
+                    onlineChargeViewModel, onlineMyinfoViewModel, onlineConsultViewModel, onlineDeviceViewModel, onlineApppassViewModel }[_VisibleIDX];
                 OnPropertyChanged("VisibleIDX");
             }
         }
 
+        private object _CurrentSubPageViewModel = null;
+        public object CurrentSubPageViewModel
+        {
+            get { return _CurrentSubPageViewModel; }
+            set
+            {
+                _CurrentSubPageViewModel = value;
+                OnPropertyChanged("CurrentSubPageViewModel");
+            }
+        }
+
+        private ICommand _ChangeSubPageCommand, _MenuCommand, _GotoChatCommand, _LogoutCommand;
+        public ICommand ChangeSubPageCommand { get { return _ChangeSubPageCommand ?? (_ChangeSubPageCommand = new RelayCommand(p => VisibleIDX = int.Parse(p.ToString()))); } }
+        public ICommand MenuCommand { get { return _MenuCommand ?? (_MenuCommand = new RelayCommand(p => IsMenuOpen = !IsMenuOpen)); } }
+        public ICommand GotoChatCommand { get { return _GotoChatCommand ?? (_GotoChatCommand = new RelayCommand(p => GotoChat(p as string))); } }
+        public ICommand LogoutCommand { get { return _LogoutCommand ?? (_LogoutCommand = new RelayCommand(p => _mainWindowModel.LogoutProgress(false))); } }
+
+        /// <summary>
+        /// Shows home at the width of the online pages. It runs on the login's worker, hence the
+        /// window's dispatcher.
+        /// </summary>
         public void Initialize()
         {
             VisibleIDX = 0;
+            Module_Main._MainWindow.Dispatcher.Invoke(new Action(() => Module_Main._MainWindow.Width = 780));
         }
 
         public void DisPose()

@@ -1,25 +1,67 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using MelneTra.Model;
+
 namespace MelneTra.ViewModel
 {
-    public class OnlineMyinfoViewModel : ObservableObject, IPageViewModel
+    /// <summary>
+    /// My info: the account, its last payment with the days left, and the payment history.
+    /// </summary>
+    public class OnlineMyinfoViewModel : WorkerViewModel, IPageViewModel
     {
-        MainWindowModel _mainWindowModel;
-
         public string Name
         {
             get { return "OnlineMyinfoViewModel"; }
         }
 
-        public OnlineMyinfoViewModel(MainWindowModel mainWindowModel)
+        public OnlineMyinfoViewModel(MainWindowModel mainWindowModel) : base(mainWindowModel)
         {
-            _mainWindowModel = mainWindowModel;
         }
+
+        MyinfoData _MyinfoData = new MyinfoData();
+        string _RemaningDT = "";
+        ObservableCollection<PaymentInfoData> _PaymentInfoDatas = new ObservableCollection<PaymentInfoData>();
+        public MyinfoData MyinfoData { get { return _MyinfoData; } set { _MyinfoData = value; OnPropertyChanged("MyinfoData"); } }
+        public string RemaningDT { get { return _RemaningDT; } set { _RemaningDT = value; OnPropertyChanged("RemaningDT"); } }
+        public ObservableCollection<PaymentInfoData> PaymentInfoDatas { get { return _PaymentInfoDatas; } set { _PaymentInfoDatas = value; OnPropertyChanged("PaymentInfoDatas"); } }
 
         public void Initialize()
         {
+            RunWorker(() =>
+            {
+                RepData rd = APIHelper.GetMobileMyinfo();
+                if (IsLoggedOut(rd)) return;
+                MyinfoData myinfoData = rd.Data as MyinfoData;
+                if (myinfoData != null)
+                {
+                    myinfoData.Initialize();
+                    // The last payment's end works out the days left of the session's account.
+                    if (myinfoData.last_payment_info.Count > 0)
+                        Module_Main.MyInfo.m_expire_datetime = myinfoData.last_payment_info[0].expire_datetime;
+                    MyinfoData = myinfoData;
+                    RemaningDT = Module_Main.MyInfo.RemaningDT;
+                }
+
+                RepData rdPayment = APIHelper.GetMyPaymentlist();
+                if (IsLoggedOut(rdPayment)) return;
+                List<PaymentInfoData> paymentInfoDatas = rdPayment.Data as List<PaymentInfoData>;
+                foreach (PaymentInfoData paymentInfoData in paymentInfoDatas)
+                    paymentInfoData.SetDisplayParams();
+                OnUIThread(() =>
+                {
+                    PaymentInfoDatas.Clear();
+                    foreach (PaymentInfoData paymentInfoData in paymentInfoDatas)
+                        PaymentInfoDatas.Add(paymentInfoData);
+                });
+            });
         }
 
         public void DisPose()
         {
+            DisPoseWorker();
+            MyinfoData = new MyinfoData();
+            RemaningDT = "";
+            OnUIThread(() => PaymentInfoDatas.Clear());
         }
     }
 }

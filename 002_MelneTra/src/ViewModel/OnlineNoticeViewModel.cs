@@ -1,25 +1,51 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using MelneTra.Model;
+
 namespace MelneTra.ViewModel
 {
-    public class OnlineNoticeViewModel : ObservableObject, IPageViewModel
+    /// <summary>
+    /// Notices: the list, and the one chosen in full with its image.
+    /// </summary>
+    public class OnlineNoticeViewModel : WorkerViewModel, IPageViewModel
     {
-        MainWindowModel _mainWindowModel;
-
         public string Name
         {
             get { return "OnlineNoticeViewModel"; }
         }
 
-        public OnlineNoticeViewModel(MainWindowModel mainWindowModel)
+        public OnlineNoticeViewModel(MainWindowModel mainWindowModel) : base(mainWindowModel)
         {
-            _mainWindowModel = mainWindowModel;
         }
+
+        ObservableCollection<NoticeData> _NoticeDatas = new ObservableCollection<NoticeData>();
+        NoticeData _SelectedNoticeData = null;
+        public ObservableCollection<NoticeData> NoticeDatas { get { return _NoticeDatas; } set { _NoticeDatas = value; OnPropertyChanged("NoticeDatas"); } }
+        public NoticeData SelectedNoticeData { get { return _SelectedNoticeData; } set { _SelectedNoticeData = value; OnPropertyChanged("SelectedNoticeData"); } }
 
         public void Initialize()
         {
+            RunWorker(() =>
+            {
+                RepData rd = APIHelper.GetMobileNoticList();
+                if (IsLoggedOut(rd)) return;
+                List<NoticeData> noticeDatas = rd.Data as List<NoticeData>;
+                foreach (NoticeData noticeData in noticeDatas)
+                    noticeData.Initialize();
+                OnUIThread(() =>
+                {
+                    NoticeDatas.Clear();
+                    foreach (NoticeData noticeData in noticeDatas)
+                        NoticeDatas.Add(noticeData);
+                });
+            });
         }
 
         public void DisPose()
         {
+            DisPoseWorker();
+            SelectedNoticeData = null;
+            OnUIThread(() => NoticeDatas.Clear());
         }
     }
 }

@@ -11,29 +11,22 @@ namespace MelneTra.ViewModel
     /// Page 1: a new account from the e-mail, a code sent to it, the password and the contact
     /// details, once the three terms are agreed to.
     /// </summary>
-    public class SignupViewModel : ObservableObject, IPageViewModel
+    public class SignupViewModel : WorkerViewModel, IPageViewModel
     {
-        MainWindowModel _mainWindowModel;
-
         public virtual string Name
         {
             get { return "SignupViewModel"; }
         }
 
-        public SignupViewModel(MainWindowModel mainWindowModel)
+        public SignupViewModel(MainWindowModel mainWindowModel) : base(mainWindowModel)
         {
-            _mainWindowModel = mainWindowModel;
         }
 
-        public Thread LoadWorker;
-
         #region Binding
-        bool _IsLoadVisible = false;
         string _UserEmail = "", _ConfirmCode = "", _UserPW = "", _UserConfirmPW = "", _NickName = "", _PhoneNum = "", _MessengerCode = "", _MessengerID = "";
         bool _IsAgreeTerms = false, _IsAgreePersonalInformation = false, _IsAgreeFinancialInformation = false;
         string _TermsLink = "", _PersonalInformationLink = "", _FinancialInformationLink = "";
 
-        public bool IsLoadVisible { get { return _IsLoadVisible; } set { _IsLoadVisible = value; OnPropertyChanged("IsLoadVisible"); } }
         public string UserEmail { get { return _UserEmail; } set { _UserEmail = value; OnPropertyChanged("UserEmail"); } }
         public string ConfirmCode { get { return _ConfirmCode; } set { _ConfirmCode = value; OnPropertyChanged("ConfirmCode"); } }
         public string UserPW { get { return _UserPW; } set { _UserPW = value; OnPropertyChanged("UserPW"); } }
@@ -91,56 +84,6 @@ namespace MelneTra.ViewModel
             IsAgreeTerms = IsAgreePersonalInformation = IsAgreeFinancialInformation = false;
         }
 
-        public void DisPoseWorker()
-        {
-            if (IsAliveLoadWorker())
-                LoadWorker.Abort();
-        }
-
-        public bool IsAliveLoadWorker()
-        {
-            return LoadWorker != null && LoadWorker.IsAlive;
-        }
-
-        /// <summary>
-        /// Runs a service call on the page's worker with the busy mark on; a second call while one
-        /// runs is refused with a message.
-        /// </summary>
-        protected void RunWorker(Action work)
-        {
-            if (IsAliveLoadWorker())
-            {
-                Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("PYAIAM", Module_Main.cultureInfo));
-                return;
-            }
-            LoadWorker = new Thread(() =>
-            {
-                IsLoadVisible = true;
-                try
-                {
-                    work();
-                }
-                catch (ThreadAbortException) { }
-                catch (Exception e)
-                {
-                    Module_Main.SaveExceptionMessage(e.ToString());
-                }
-                IsLoadVisible = false;
-            })
-            { IsBackground = true };
-            LoadWorker.Start();
-        }
-
-        /// <summary>
-        /// Shows the message under the key, and tells the caller to go on only when there was none.
-        /// </summary>
-        public static bool Refuse(string key)
-        {
-            if (key == null) return false;
-            Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString(key, Module_Main.cultureInfo));
-            return true;
-        }
-
         /// <summary>
         /// The key of the first rule that a new password and its confirmation break, as on the
         /// settings page, or null.
@@ -151,12 +94,6 @@ namespace MelneTra.ViewModel
             if (password != confirm) return "PETPETS";
             if (confirm.Length < 8 || !Module_Main.CheckEnglishNumber(confirm)) return "PEAL8DOTCOEAN";
             return null;
-        }
-
-        public static void ShowReply(RepData rd)
-        {
-            if (!string.IsNullOrEmpty(rd.Msg))
-                Module_Main.ShowMessageBox(null, rd.Msg);
         }
 
         public void SendCode()
