@@ -70,7 +70,7 @@ public class WebControllerTests
         Assert.Equal("", WebController.ReqeustGetAsync("http://127.0.0.1:" + FreePort() + "/versionchk", cts: cts.Token).Result);
     }
 
-    static int FreePort()
+    public static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
