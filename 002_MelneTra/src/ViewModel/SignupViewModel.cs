@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Threading;
 using System.Windows.Input;
 using MelneTra.Model;
 
@@ -77,7 +76,7 @@ namespace MelneTra.ViewModel
             Clear();
         }
 
-        protected virtual void Clear()
+        protected void Clear()
         {
             IsLoadVisible = false;
             UserEmail = ConfirmCode = UserPW = UserConfirmPW = NickName = PhoneNum = MessengerCode = MessengerID = "";
