@@ -86,15 +86,9 @@ namespace MelneTra.ViewModel
             if (rd.IsExcept)
                 ShowReply(rd);
             List<DeviceData> deviceDatas = rd.Data as List<DeviceData>;
-            OnUIThread(() =>
-            {
-                DeviceDatas.Clear();
-                foreach (DeviceData deviceData in deviceDatas)
-                {
-                    deviceData.SetIsMine();
-                    DeviceDatas.Add(deviceData);
-                }
-            });
+            foreach (DeviceData deviceData in deviceDatas)
+                deviceData.SetIsMine();
+            ShowAll(DeviceDatas, deviceDatas);
         }
     }
 }

@@ -48,12 +48,7 @@ namespace MelneTra.ViewModel
                     chargeData.SetDisplayName();
                     chargeData.SetDisplayPrice();
                 }
-                OnUIThread(() =>
-                {
-                    ChargeDatas.Clear();
-                    foreach (ChargeData chargeData in chargeDatas)
-                        ChargeDatas.Add(chargeData);
-                });
+                ShowAll(ChargeDatas, chargeDatas);
 
                 RepData rdInfo = APIHelper.GetMobileChatinfo();
                 if (IsLoggedOut(rdInfo)) return;

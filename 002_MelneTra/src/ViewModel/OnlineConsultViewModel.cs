@@ -66,12 +66,7 @@ namespace MelneTra.ViewModel
             List<QnaData> qnaDatas = rd.Data as List<QnaData>;
             foreach (QnaData qnaData in qnaDatas)
                 qnaData.Initialize();
-            OnUIThread(() =>
-            {
-                QnaDatas.Clear();
-                foreach (QnaData qnaData in qnaDatas)
-                    QnaDatas.Add(qnaData);
-            });
+            ShowAll(QnaDatas, qnaDatas);
         }
     }
 }

@@ -47,12 +47,7 @@ namespace MelneTra.ViewModel
                 List<PaymentInfoData> paymentInfoDatas = rdPayment.Data as List<PaymentInfoData>;
                 foreach (PaymentInfoData paymentInfoData in paymentInfoDatas)
                     paymentInfoData.SetDisplayParams();
-                OnUIThread(() =>
-                {
-                    PaymentInfoDatas.Clear();
-                    foreach (PaymentInfoData paymentInfoData in paymentInfoDatas)
-                        PaymentInfoDatas.Add(paymentInfoData);
-                });
+                ShowAll(PaymentInfoDatas, paymentInfoDatas);
             });
         }
 

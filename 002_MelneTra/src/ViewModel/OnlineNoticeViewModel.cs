@@ -32,12 +32,7 @@ namespace MelneTra.ViewModel
                 List<NoticeData> noticeDatas = rd.Data as List<NoticeData>;
                 foreach (NoticeData noticeData in noticeDatas)
                     noticeData.Initialize();
-                OnUIThread(() =>
-                {
-                    NoticeDatas.Clear();
-                    foreach (NoticeData noticeData in noticeDatas)
-                        NoticeDatas.Add(noticeData);
-                });
+                ShowAll(NoticeDatas, noticeDatas);
             });
         }
 

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Threading;
 using MelneTra.Model;
 
@@ -80,6 +82,19 @@ namespace MelneTra.ViewModel
         protected static void OnUIThread(Action action)
         {
             Module_Main._MainWindow.Dispatcher.Invoke(action);
+        }
+
+        /// <summary>
+        /// Replaces what a bound list shows, on the UI thread.
+        /// </summary>
+        protected static void ShowAll<T>(ObservableCollection<T> shown, IEnumerable<T> items)
+        {
+            OnUIThread(() =>
+            {
+                shown.Clear();
+                foreach (T item in items)
+                    shown.Add(item);
+            });
         }
 
         /// <summary>
