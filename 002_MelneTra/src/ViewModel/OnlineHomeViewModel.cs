@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
@@ -86,6 +87,14 @@ namespace MelneTra.ViewModel
         {
             IsVisibleServerlist = false;
             IsOpenServerList = false;
+            // The login appends the servers, so they are emptied for the next login; a logout that
+            // the service forces comes on a worker thread.
+            Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
+            {
+                foreach (CountryData countryData in _mainWindowModel.countryDatas)
+                    countryData.serverDatas.Clear();
+            }));
+            CountryDatas = new List<CountryData>();
         }
     }
 }

@@ -61,7 +61,12 @@ namespace MelneTra.ViewModel
             {
                 _VisibleIDX = value;
                 // The child is initialized before it is shown, so its view reads what it loaded.
-                if (_VisibleIDX == 1) onlineSettingViewModel.Initialize();
+                if (_VisibleIDX == 1)
+                {
+                    // Settings open on panel 0: leaving from a sub-panel goes home without resetting it.
+                    onlineSettingViewModel.VisibleIDX = 0;
+                    onlineSettingViewModel.Initialize();
+                }
                 else if (_VisibleIDX == 2) onlineFaqViewModel.Initialize();
                 else if (_VisibleIDX == 3) onlineNoticeViewModel.Initialize();
                 else if (_VisibleIDX == 4) onlineChargeViewModel.Initialize();

@@ -86,6 +86,7 @@ namespace MelneTra.ViewModel
                 // A fresh app-pass view model is created on every open, so state from a previous
                 // visit to panel 3 is not carried over.
                 onlineApppassViewModel = new OnlineApppassViewModel(_mainWindowModel);
+                OnPropertyChanged("onlineApppassViewModel");
                 // Password fields and their messages are cleared before the worker starts, so
                 // reopening the page never shows text typed on a previous visit.
                 userCurrentPW =
