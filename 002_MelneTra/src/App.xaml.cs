@@ -23,7 +23,7 @@ namespace MelneTra
             mainWindowModel.notifyIcon = (TaskbarIcon)FindResource("NotifyIcon");
             mainWindowModel.notifyIcon.DataContext = new NotifyIconViewModel() { mainWindowModel = mainWindowModel };
             mainWindowModel.notifyIcon.Icon = System.Drawing.SystemIcons.Application;
-            mainWindowModel.notifyIcon.ForceCreate();
+            mainWindowModel.notifyIcon.ForceCreate(false);
             Module_Main._MainWindow.Show();
             mainWindowModel.Initialize();
         }

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Interop;
@@ -10,6 +11,17 @@ namespace MelneTra
         public MainWindow()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Alt+F4 hides the window as the client's own close does, so the tray can show it again;
+        /// Application.Shutdown ignores the cancel and still closes it.
+        /// </summary>
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            e.Cancel = true;
+            Hide();
         }
 
         /// <summary>
