@@ -30,6 +30,8 @@ public class RulesTests
         Assert.Equal(75, server.ProgressValue);
         server.connect_limit = "none";
         Assert.Equal(0, server.ProgressValue);
+        server.SetValues(new ServerData() { connect_limit = "120", con_cnt = "60" });
+        Assert.Equal(50, server.ProgressValue);
     }
 
     [Fact]
@@ -107,6 +109,10 @@ public class RulesTests
             QnaData answered = new QnaData() { reply = "답변" };
             answered.Initialize();
             Assert.True(answered.IsAnswer);
+
+            BoardItemData post = Newtonsoft.Json.JsonConvert.DeserializeObject<BoardItemData>("{\"m_name\":null,\"b_hits\":\"3\"}");
+            Assert.Equal("이름없음", post.m_name);
+            Assert.Equal("3", post.b_hits);
         }
         finally
         {

@@ -48,6 +48,43 @@ public class WebControllerTests
         string[] get = Exchange(url => WebController.GET(url + "?LANG=KR", cookies: Session(url)));
         Assert.Equal(Reply, get[0]);
         Assert.Equal("GET ?LANG=KR  cookie:abc123", get[1]);
+
+        string[] text = Exchange(url => WebController.POST("id=a&conn=PC", url));
+        Assert.Equal("POST  id=a&conn=PC cookie:", text[1]);
+
+        string[] session = Exchange(url => WebController.ReqeustForGet(url + "?LANG=KR", Session(url), Encoding.UTF8, null, CancellationToken.None).Result);
+        Assert.Equal(Reply, session[0]);
+        Assert.Equal("GET ?LANG=KR  cookie:abc123", session[1]);
+    }
+
+    [Fact]
+    public void PostGivesUpAfterItsTimeout()
+    {
+        // A failed POST is logged in the Exception folder that the client makes at its start.
+        string folder = System.Windows.Forms.Application.StartupPath + @"\Exception";
+        bool made = !Directory.Exists(folder);
+        Directory.CreateDirectory(folder);
+        int port = FreePort();
+        using (HttpListener listener = new HttpListener())
+        {
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            Task<string> post = Task.Run(() => WebController.POST(Form(), "http://127.0.0.1:" + port + "/api", Timeout: 1000));
+            bool ended = post.Wait(TimeSpan.FromSeconds(20));
+            if (made) Directory.Delete(folder, true);
+            Assert.True(ended);
+            Assert.Equal("", post.Result);
+        }
+    }
+
+    [Fact]
+    public void DownloadReplacesALongerFile()
+    {
+        string path = Path.GetTempFileName();
+        File.WriteAllText(path, new string('x', Reply.Length * 2));
+        Assert.Equal("True", Exchange(url => WebController.DownloadRemoteFile(url, path).ToString())[0]);
+        Assert.Equal(Reply, File.ReadAllText(path));
+        File.Delete(path);
     }
 
     [Fact]

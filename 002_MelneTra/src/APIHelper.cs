@@ -543,7 +543,13 @@ namespace MelneTra
             try
             {
 
-                var Result = await WebController.ReqeustGetAsync(GetServiceHost("/setMobileLogin") + $"?LANG={ParamLANG}&id={HttpUtility.UrlEncode(UserID)}&pass={HttpUtility.UrlEncode(UserPW)}&uniq={HttpUtility.UrlEncode(EnvironmentInfo.Guid)}&conn=PC", cts: cts.Token);
+                // The password goes in the request body, never in the address.
+                var PostData = new Dictionary<string, string> { { "LANG", ParamLANG },
+                                                                { "id", HttpUtility.UrlEncode(UserID) },
+                                                                { "pass", HttpUtility.UrlEncode(UserPW) },
+                                                                { "uniq", HttpUtility.UrlEncode(EnvironmentInfo.Guid) },
+                                                                { "conn", "PC" } };
+                var Result = await WebController.ReqeustPostAsync(PostData, GetServiceHost("/setMobileLogin"), cts: cts.Token);
                 var jObject = JObject.Parse(Result);
 
                 ReturnData.Result = jObject["result"] != null ? jObject["result"].ToString() : "";
@@ -602,9 +608,13 @@ namespace MelneTra
                     else
                     {
                         //기기인증처리 3번 시도
+                        // Not signed in unless one of the tries registers the device; the last
+                        // try's message is what the login shows.
+                        ReturnData.Data = "N";
                         for (int i = 0; i < 3; i += 1)
                         {
                             var SetMobileDeviceRegi = APIHelper.SetMobileDeviceRegi(MyInfo.device_max_cnt, MyInfo.event_check, GetPCInfo(), EnvironmentInfo.Guid);
+                            ReturnData.Msg = SetMobileDeviceRegi.Msg;
                             if (SetMobileDeviceRegi.Data.ToString() == "Y")
                             {
                                 ReturnData.Data = "Y";
@@ -1021,7 +1031,7 @@ namespace MelneTra
                 var PostData = new Dictionary<string, string> { { "LANG", ParamLANG },
                                                                 { "itemidx", chargeData.idx },
                                                                 { "pay_type", PayType } ,
-                                                                { "user_name", UserName },
+                                                                { "user_name", HttpUtility.UrlEncode(UserName) },
                                                                 { "uniq", EnvironmentInfo.Guid }};
 
                 var Result = WebController.POST(PostData, GetServiceHost("/setMobilePaymentRegi"), cookies: MyInfo.Cookies).Trim();

@@ -109,7 +109,9 @@ namespace MelneTra
             var ProcessNames = new[] { "openvpn", "openvpn32" };
             foreach (var item in ProcessNames)
             {
-                while (Process.GetProcessesByName(item) != null && Process.GetProcessesByName(item).Length != 0)
+                // A process that cannot be killed ends the retries for its name.
+                bool killFailed = false;
+                while (!killFailed && Process.GetProcessesByName(item) != null && Process.GetProcessesByName(item).Length != 0)
                     foreach (Process process in Process.GetProcessesByName(item))
                     {
                         try
@@ -119,6 +121,7 @@ namespace MelneTra
                         catch (Exception ex)
                         {
                             Debug.WriteLine(ex.ToString());
+                            killFailed = true;
                         }                      
                     }
             }
@@ -161,11 +164,15 @@ namespace MelneTra
                                     StartInfo.Arguments = String.Format("/pid {0} /f", myProcess.Id);
                                     StartInfo.Verb = "runas";
                                     Process.Start(StartInfo).WaitForExit();
+                                    // Counted once taskkill has run, even when it failed, so the
+                                    // unchanging snapshot cannot keep the loop going.
+                                    cnt++;
                                 }
                             }
                             catch (Exception ex)
                             {
                                 Debug.WriteLine(ex.ToString());
+                                cnt++;
                             }
                         }
                         if (cnt == TempProcesses.Count())
@@ -303,14 +310,9 @@ namespace MelneTra
 				return "";
 			try
 			{
-				DESCryptoServiceProvider DES = new DESCryptoServiceProvider();
-				System.IO.MemoryStream memStream = new System.IO.MemoryStream();
-				CryptoStream cryptoStream = new CryptoStream(memStream, DES.CreateEncryptor(Module_Main.DESKey, Module_Main.DESKey), CryptoStreamMode.Write);
-				byte[] byteIn = Encoding.UTF8.GetBytes(Data);
-				cryptoStream.Write(byteIn, 0, byteIn.Length);
-				cryptoStream.FlushFinalBlock();
-				cryptoStream.Dispose();
-				return Convert.ToBase64String(memStream.ToArray());
+				// Protected for the current Windows user (DPAPI) rather than with a key that ships in
+				// the program.
+				return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Data), null, DataProtectionScope.CurrentUser));
 			}
 			catch (Exception ex)
 			{
@@ -326,6 +328,13 @@ namespace MelneTra
 				return "";
 			try
 			{
+				// A value saved before DPAPI protection is not DPAPI data; it is read with the old key
+				// below and protected again at the next save.
+				try
+				{
+					return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(Data), null, DataProtectionScope.CurrentUser));
+				}
+				catch (CryptographicException) { }
 				System.IO.MemoryStream memStream = new System.IO.MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memStream, Module_Main.DES.CreateDecryptor(), CryptoStreamMode.Write);
 
@@ -519,6 +528,7 @@ namespace MelneTra
                 File.WriteAllText(FilePath, JsonConvert.SerializeObject(serverDatas));
                 FileInfo fileInfo = new FileInfo(FilePath);
                 fileInfo.CreationTime = CreationDT;
+                returnData = true;
             }
             catch (Exception ex)
             {

@@ -34,7 +34,7 @@ public class WebController
             {
                 using (System.IO.Stream input = myResponse.GetResponseStream())
                 {
-                    using (System.IO.Stream output = System.IO.File.OpenWrite(fileName))
+                    using (System.IO.Stream output = System.IO.File.Create(fileName))
                     {
                         byte[] buffer = new byte[4096];
 
@@ -215,6 +215,8 @@ public class WebController
 
             Request.Method = "GET";
             Request.ContentType = "application/x-www-form-urlencoded";
+            if (Cookies != null)
+                Request.CookieContainer = Cookies;
 
             if (HeaderDatas != null)
             {
@@ -500,7 +502,7 @@ public class WebController
                         string fileName = System.IO.Path.GetFileName(files[keyName]);
                         fileName = fileName.Substring(fileName.LastIndexOf('\\') + 1);
 
-                        string formItem = string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: " + extenstion + "\r\n\r\n", keyName, files[keyName]);
+                        string formItem = string.Format("Content-Disposition: form-data; name=\"{0}\"; filename=\"{1}\"\r\nContent-Type: " + System.Web.MimeMapping.GetMimeMapping(fileName) + "\r\n\r\n", keyName, fileName);
                         var formItemBytes = Encoding.UTF8.GetBytes(formItem);
 
 
@@ -685,6 +687,10 @@ public class WebController
             {
                 PostData = POSTDATA.ToString();
             }
+            else if (POSTDATA is string)
+            {
+                PostData = POSTDATA.ToString();
+            }
 
             System.Net.HttpWebRequest request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
             System.Net.WebResponse response = null;
@@ -693,6 +699,7 @@ public class WebController
             request.Timeout = Timeout;
 
             request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
+            request.Timeout = Timeout;
 
             request.Method = "POST";
             if (Referer != null)
@@ -771,6 +778,10 @@ public class WebController
                 foreach (string Keyer in (POSTDATA as Dictionary<string, string>).Keys) PostData += Keyer + "=" + (POSTDATA as Dictionary<string, string>)[Keyer] + "&";
             }
             else if (POSTDATA is JObject)
+            {
+                PostData = POSTDATA.ToString();
+            }
+            else if (POSTDATA is string)
             {
                 PostData = POSTDATA.ToString();
             }

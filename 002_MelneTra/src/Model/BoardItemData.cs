@@ -117,9 +117,8 @@ namespace MelneTra.Model
             }
         }
         /// <summary>
-        /// An empty name is replaced by a fixed placeholder. The setter calls itself once with that
-        /// placeholder, which is not empty, so the recursion stops after one step; a null value
-        /// throws on Equals.
+        /// An empty or null name is replaced by a fixed placeholder. The setter calls itself once
+        /// with that placeholder, which is not empty, so the recursion stops after one step.
         /// </summary>
         public string m_name
         {
@@ -127,7 +126,7 @@ namespace MelneTra.Model
             set
             {
                 _m_name = value;
-                if (value.Equals(string.Empty)) m_name = "이름없음";
+                if (string.IsNullOrEmpty(value)) m_name = "이름없음";
                 OnPropertyChanged("m_name");
             }
         }

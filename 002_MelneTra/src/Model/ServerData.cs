@@ -233,8 +233,8 @@ namespace MelneTra.Model
 
 
         /// <summary>
-        /// Parses into ConnectCount only; unparsable text counts as 0. ProgressValue is not
-        /// recomputed, so it reflects the count only when ConnectLimitCount is assigned afterwards.
+        /// Parses into ConnectCount, and that setter recomputes ProgressValue; unparsable text
+        /// counts as 0.
         /// </summary>
         public string con_cnt
         {
@@ -293,6 +293,7 @@ namespace MelneTra.Model
             set
             {
                 _ConnectCount = value;
+                ProgressValue = _ConnectLimitCount > 0 ? 100 - (_ConnectCount * 100 / _ConnectLimitCount) : 0;
                 OnPropertyChanged("ConnectCount");
             }
         }
@@ -370,8 +371,7 @@ namespace MelneTra.Model
         /// <summary>
         /// Copies the server-supplied fields from another instance. PingSpeed, IsConnect, IsVisible
         /// and ServerDataCnt keep their current values. Each assignment raises its own change
-        /// notification. connect_limit is copied before con_cnt, and ProgressValue is computed with
-        /// whatever ConnectCount is held at that moment.
+        /// notification. ProgressValue follows both connect_limit and con_cnt.
         /// </summary>
         public void SetValues(ServerData InitserverData)
         {

@@ -46,7 +46,7 @@ namespace Tools
 
             foreach (object i in Item.Items)
             {
-                DependencyObject o = tv.ItemContainerGenerator.ContainerFromItem(i);
+                DependencyObject o = Item.ItemContainerGenerator.ContainerFromItem(i);
 
                 if (o != null)
                 {

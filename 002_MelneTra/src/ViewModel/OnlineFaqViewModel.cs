@@ -143,9 +143,10 @@ namespace MelneTra.ViewModel
                     string upper = txtOrig.ToUpper();
                     string lower = txtOrig.ToLower();
 
-                    // The search runs over FAQDataList, so it only matches entries already shown
-                    // under the current topic. Both title and answer are checked in lower, upper
-                    // and original case.
+                    // The category filter runs again first, so the search covers every entry of
+                    // the current topic, not the previous search's results. Both title and
+                    // answer are checked in lower, upper and original case.
+                    VisibleSubIDX = VisibleSubIDX;
                     var results = FAQDataList
                     .Select(Emp => new { Emp, ename = Emp.DisplayTitle }).Select(a => new { ez = a, ename2 = a.Emp.DisplayContent })
                     .Where(a => a.ez.ename.ToLower().Contains(lower) || a.ez.ename.ToUpper().Contains(upper) || a.ez.ename.Contains(txtOrig)
