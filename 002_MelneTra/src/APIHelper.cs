@@ -331,9 +331,9 @@ namespace MelneTra
             }
             catch (Exception ex)
             {
+                ReturnData.Msg = ex.ToString();
                 ReturnData.Msg = "인증메일발송중 문제가 발생하였습니다. 인터넷 상태확인후 다시시도 해주십시오.";
                 ReturnData.Msg = resourceManager.GetString("인터넷상태확인후다시시도해주십시오", cultureInfo);
-                ReturnData.Msg = ex.ToString();
                 ReturnData.IsExcept = true;//예외처리해야되는 항목
             }
 

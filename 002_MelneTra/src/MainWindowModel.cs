@@ -337,10 +337,15 @@ namespace MelneTra
                 // only brings the windows back into view.
                 if (VisibleIDX == 0 || VisibleIDX == 1 || VisibleIDX == 2)
                 {
-                    Application.Current.MainWindow = Module_Main._MainWindow;
-                    Application.Current.MainWindow.Show();
-                    if (Module_Main._SubWindow != null) Module_Main._SubWindow.Show();
-                    if (Module_Main._ExtendWindow != null) Module_Main._ExtendWindow.Show();
+                    // Through the window's dispatcher, as below, because this can run on a
+                    // non-UI thread.
+                    Module_Main._MainWindow.Dispatcher.Invoke(() =>
+                    {
+                        Application.Current.MainWindow = Module_Main._MainWindow;
+                        Application.Current.MainWindow.Show();
+                        if (Module_Main._SubWindow != null) Module_Main._SubWindow.Show();
+                        if (Module_Main._ExtendWindow != null) Module_Main._ExtendWindow.Show();
+                    });
 
                 }
                 else

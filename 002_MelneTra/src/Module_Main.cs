@@ -248,6 +248,7 @@ namespace MelneTra
             }
 
             phoneBook.Entries.Remove(ProductName);
+            phoneBook.Dispose();
             #endregion
             DoOpenVPNProcessKill();
             #region System proxy
@@ -497,9 +498,11 @@ namespace MelneTra
         {
             try
             {
-                Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path);
-                if (rk == null) return "";
-                return (string)rk.GetValue(key);
+                using (Microsoft.Win32.RegistryKey rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path))
+                {
+                    if (rk == null) return "";
+                    return (string)rk.GetValue(key);
+                }
             }
             catch { return ""; }
         }

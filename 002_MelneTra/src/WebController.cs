@@ -327,9 +327,8 @@ public class WebController
             }
 
             System.IO.Stream responseStream = rep.GetResponseStream();
-            System.IO.StreamReader reader = new System.IO.StreamReader(responseStream, en_type, true);
-
-            return reader.ReadToEnd();
+            using (System.IO.StreamReader reader = new System.IO.StreamReader(responseStream, en_type, true))
+                return reader.ReadToEnd();
 
         }
         catch (ThreadAbortException)
@@ -733,8 +732,8 @@ public class WebController
             response = request.GetResponse();
 
             Stream responseStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(responseStream, encoding, true);
-            ResultValue = reader.ReadToEnd().Trim();
+            using (StreamReader reader = new StreamReader(responseStream, encoding, true))
+                ResultValue = reader.ReadToEnd().Trim();
 
 
         }
@@ -799,6 +798,7 @@ public class WebController
 
             request.Timeout = 600000;
             request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
+            request.Timeout = 600000;
 
             request.Method = "POST";
             if (Referer != null)
@@ -832,8 +832,8 @@ public class WebController
             response = request.GetResponse();
 
             Stream responseStream = response.GetResponseStream();
-            StreamReader reader = new StreamReader(responseStream, encoding, true);
-            ResultValue = reader.ReadToEnd().Trim();
+            using (StreamReader reader = new StreamReader(responseStream, encoding, true))
+                ResultValue = reader.ReadToEnd().Trim();
 
 
         }

@@ -214,22 +214,28 @@ namespace MelneTra.ViewModel
                 if (_mainWindowModel.workManager.loginVM.LoadCts != null)
                     _mainWindowModel.workManager.loginVM.StopLoadCts();
 
-                _mainWindowModel.workManager.loginVM.LoadCts = new System.Threading.CancellationTokenSource();
+                System.Threading.CancellationTokenSource loadCts = new System.Threading.CancellationTokenSource();
+                _mainWindowModel.workManager.loginVM.LoadCts = loadCts;
 
                 Task task = Task.Run(() => 
                     {
                         // Blocks the pool thread on .Result until the whole login chain finishes;
                         // the boolean result is discarded, so the outcome is seen only through
                         // page changes and message boxes.
-                        bool _loginResult = UserLogin(_mainWindowModel.workManager.loginVM.LoadCts).Result;
+                        bool _loginResult = UserLogin(loadCts).Result;
                     }
                 ).ContinueWith(t =>
                     {
                         // A faulted or cancelled task also reports IsCompleted as true, so the
                         // spinner is hidden and the token source stopped whether the login
-                        // succeeded, failed or threw.
-                        if (t.IsCompleted)
+                        // succeeded, failed or threw. A login that was cancelled, or replaced by a
+                        // new one, no longer owns LoadCts and leaves it and the spinner alone.
+                        if (t.IsCompleted && _mainWindowModel.workManager.loginVM.LoadCts == loadCts)
                         {
+                            // A login that threw, and was not cancelled, is reported like a
+                            // failed network login.
+                            if (t.IsFaulted)
+                                Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("로그인중문제가발생하였습니다인터넷상태확인후다시시도해주십시오", Module_Main.cultureInfo), t.Exception.ToString(), Module_Main._MainWindow);
                             IsLoadVisible = false;
                             _mainWindowModel.workManager.loginVM.StopLoadCts();
                         }

@@ -387,8 +387,9 @@ namespace MelneTra.ViewModel
         public void Close()
         {
             // Saving must come before DisPose, because DisPose clears AppDatas and saving
-            // afterwards would store an empty list.
-            Module_Main.SaveAppDatas(AppDatas.ToList());
+            // afterwards would store an empty list. While the loader still runs the list is only
+            // partly loaded, so the stored one is kept.
+            if (!IsAliveLoadWorker()) Module_Main.SaveAppDatas(AppDatas.ToList());
             DisPose();
             _mainWindowModel.onlineMainViewModel.VisibleIDX = 0;
         }
@@ -688,6 +689,7 @@ namespace MelneTra.ViewModel
                     // before its file is removed and rewritten. Output is redirected but never
                     // read.
                     process.WaitForExit();
+                    process.Close();
                     if (System.IO.File.Exists(filePath))
                     {
                         System.IO.File.Delete(filePath);

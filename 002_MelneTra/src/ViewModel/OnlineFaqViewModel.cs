@@ -256,6 +256,8 @@ namespace MelneTra.ViewModel
                 RepData result = APIHelper.GetMobileFAQList();
                 if (result.IsLogout)
                 {
+                    // Hidden first: the logout disposes this page, which stops this worker.
+                    IsLoadVisible = false;
                     _mainWindowModel.LogoutProgress(false);
                     return;
                 }

@@ -429,17 +429,19 @@ namespace MelneTra.ViewModel
             }
             else
             {
+                // The password sent is the one stored on success, whatever is typed meanwhile.
+                string newPW = userConfimPW;
                 LoadWorker = new Thread(() =>
                 {
                     try
                     {
-                        RepData rd = APIHelper.SetMobilePassUpdate(userCurrentPW, userConfimPW, Module_Main.EnvironmentInfo.Guid);
+                        RepData rd = APIHelper.SetMobilePassUpdate(userCurrentPW, newPW, Module_Main.EnvironmentInfo.Guid);
 
                         // Only a Data of "Y" updates the stored login password and clears the
                         // fields; any other reply keeps the typed values so the user can retry.
                         if (rd.Data.ToString() == "Y")
                         {
-                            Module_Main.EnvironmentInfo.LoginPassword = userConfimPW;
+                            Module_Main.EnvironmentInfo.LoginPassword = newPW;
                             userCurrentPW =
                                 userPW =
                                 userConfimPW =
