@@ -33,6 +33,7 @@ namespace InstallAddon {
                 p.StartInfo.FileName = MELNETRA;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
+                p.Dispose();
                 System.Windows.Forms.Application.Exit();
             } catch (Exception ex) { 
                 // Errors are only shown. The install is not rolled back.
