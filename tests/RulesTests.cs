@@ -39,9 +39,9 @@ public class RulesTests
     {
         MyInfoType info = new MyInfoType() { device_max_cnt = "3", device_cnt = "x" };
         info.m_expire_datetime = DateTime.Now.AddDays(2.5).ToString("yyyy-MM-dd HH:mm:ss");
-        Assert.Equal("3", info.RemaningDT);
+        Assert.Equal("3", info.RemainingDT);
         info.m_expire_datetime = "0000-00-00 00:00:00";
-        Assert.Equal("3", info.RemaningDT);
+        Assert.Equal("3", info.RemainingDT);
         Assert.Equal(3, info.GetDeviceMaxCnt());
         Assert.Equal(0, info.GetDeviceCnt());
         info.device_max_cnt = "";

@@ -1924,7 +1924,7 @@ namespace MelneTra
         }
 
         [DebuggerStepThrough]
-        public static RepData SetMobilePassUpdate(string UserPW, string userConfimPW , string uniq)
+        public static RepData SetMobilePassUpdate(string UserPW, string userConfirmPW , string uniq)
         {
             var ReturnData = new RepData()
             {
@@ -1937,7 +1937,7 @@ namespace MelneTra
             {
                 var PostData = new Dictionary<string, string> { { "LANG", ParamLANG },
                                                                 { "pass",  HttpUtility.UrlEncode(UserPW) },
-                                                                {"new_pass",  HttpUtility.UrlEncode(userConfimPW) },
+                                                                {"new_pass",  HttpUtility.UrlEncode(userConfirmPW) },
                                                                 {"uniq",  HttpUtility.UrlEncode(uniq) } };
 
                 var Result = WebController.POST(PostData, GetServiceHost("/setMobilePassUpdate"), cookies: MyInfo.Cookies).Trim();

@@ -30,8 +30,8 @@ namespace MelneTra
         /// </summary>
         private void TitleBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ContorlsEvent.ReleaseCapture();
-            ContorlsEvent.SendMessage(new WindowInteropHelper(this).Handle, ContorlsEvent.WM_NCLBUTTONDOWN, ContorlsEvent.HT_CAPTION, 0);
+            ControlsEvent.ReleaseCapture();
+            ControlsEvent.SendMessage(new WindowInteropHelper(this).Handle, ControlsEvent.WM_NCLBUTTONDOWN, ControlsEvent.HT_CAPTION, 0);
         }
     }
 }

@@ -17,8 +17,8 @@ namespace MelneTra
     {
         public TaskbarIcon notifyIcon { get; set; } = null;
         public List<CountryData> countryDatas { get; set; } = new List<CountryData>();
-        public List<IP4Route.Ip4RouteEntry> OrinRouteEntries { get; set; } = new List<IP4Route.Ip4RouteEntry>();
-        public List<IP4Route.Ip4RouteEntry> TunellingRouteEntries { get; set; } = new List<IP4Route.Ip4RouteEntry>();
+        public List<IP4Route.Ip4RouteEntry> OriginRouteEntries { get; set; } = new List<IP4Route.Ip4RouteEntry>();
+        public List<IP4Route.Ip4RouteEntry> TunnelingRouteEntries { get; set; } = new List<IP4Route.Ip4RouteEntry>();
         public string LocalIP { get; set; } = WebController.GetLocalIP();
 
         private Thickness _LocationMargin = new Thickness(0, 0, 0, 0);
@@ -160,14 +160,14 @@ namespace MelneTra
             {
                 if (_WindowRestoreCommand == null)
                 {
-                    _WindowRestoreCommand = new RelayCommand(param => WindowResotre());
+                    _WindowRestoreCommand = new RelayCommand(param => WindowRestore());
                 }
                 return _WindowRestoreCommand;
             }
 
         }
 
-        public void WindowResotre()
+        public void WindowRestore()
         {
             // The restore button toggles the server list open state instead of restoring the
             // window, and only while the list is visible.
@@ -272,9 +272,9 @@ namespace MelneTra
 
         public void InitializeRouteTables()
         {
-            // Snapshot of the route table taken once at construction; TunellingRouteEntries stays
+            // Snapshot of the route table taken once at construction; TunnelingRouteEntries stays
             // empty here.
-            OrinRouteEntries = IP4RouteHelper.GetRouteTable();
+            OriginRouteEntries = IP4RouteHelper.GetRouteTable();
         }
 
 

@@ -211,7 +211,7 @@ namespace MelneTra.Model
 
         public string Link { get; set; } = string.Empty;
         public string BCODE { get; set; } = string.Empty;
-        public string DisPlayConetnetString { get; set; } = string.Empty;
+        public string DisPlayContentString { get; set; } = string.Empty;
 
         /// <summary>
         /// No change notification here, unlike the other fields.

@@ -28,7 +28,7 @@ namespace MelneTra.Model
             set
             {
                 _m_expire_datetime = value;
-                // The all-zero date is treated as "no expiry" and leaves RemaningDT untouched. Any
+                // The all-zero date is treated as "no expiry" and leaves RemainingDT untouched. Any
                 // other string that is not a date makes DateTime.Parse throw.
                 if (!string.IsNullOrEmpty(_m_expire_datetime) && _m_expire_datetime != "0000-00-00 00:00:00")
                 {
@@ -37,9 +37,9 @@ namespace MelneTra.Model
                     // "1"; an expired date gives 0 or a negative count.
                     Double d = Math.Ceiling(ts.TotalDays);
                     if (d.ToString().Contains("."))
-                        RemaningDT = d.ToString().Split('.')[0];
+                        RemainingDT = d.ToString().Split('.')[0];
                     else
-                        RemaningDT = d.ToString();
+                        RemainingDT = d.ToString();
                 }
             }
         }
@@ -65,13 +65,13 @@ namespace MelneTra.Model
         /// </summary>
         public void Clear()
         {
-            this.ErrCODE = this.m_expire_datetime = this.TokenID = this.device_check = this.device_cnt = this.device_max_cnt = this.event_check = this.event_device_check = this.use_is = this.name = this.id = this.idx = this.LastPayIdx = this.RemaningDT = this.pc_name = this.LocalMuchineName = this.m_expire_datetime = string.Empty;
+            this.ErrCODE = this.m_expire_datetime = this.TokenID = this.device_check = this.device_cnt = this.device_max_cnt = this.event_check = this.event_device_check = this.use_is = this.name = this.id = this.idx = this.LastPayIdx = this.RemainingDT = this.pc_name = this.LocalMachineName = this.m_expire_datetime = string.Empty;
             this.Cookies = new System.Net.CookieContainer();
         }
         public System.Net.CookieContainer Cookies { get; set; } = new System.Net.CookieContainer();
-        public string LocalMuchineName { get; set; } = string.Empty;
+        public string LocalMachineName { get; set; } = string.Empty;
         public string pc_name { get; set; } = string.Empty;
-        public string RemaningDT { get; set; } = string.Empty;
+        public string RemainingDT { get; set; } = string.Empty;
         public string wg_ip { get; set; } = string.Empty;
         public string wg_privatekey { get; set; } = string.Empty;
         public string wg_publickey { get; set; } = string.Empty;

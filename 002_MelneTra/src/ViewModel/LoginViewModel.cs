@@ -121,7 +121,7 @@ namespace MelneTra.ViewModel
         #endregion = String =
 
         /// <summary>
-        /// Starting margin keeps the marker off-screen until GetMyLoaction places it.
+        /// Starting margin keeps the marker off-screen until GetMyLocation places it.
         /// </summary>
         private Thickness _LocationMargin = new Thickness(-2370, -709, 0, 0);
         public Thickness LocationMargin
@@ -168,7 +168,7 @@ namespace MelneTra.ViewModel
             {
                 if (_FindAccountCommand == null)
                 {
-                    _FindAccountCommand = new RelayCommand(param => FinAccount());
+                    _FindAccountCommand = new RelayCommand(param => FindAccount());
                 }
                 return _FindAccountCommand;
             }
@@ -467,7 +467,7 @@ namespace MelneTra.ViewModel
         /// Places the marker from Singapore's stored coordinates, shifted by half the window size;
         /// nothing changes when "SG" is absent.
         /// </summary>
-        public void GetMyLoaction()
+        public void GetMyLocation()
         {
             // base countryData 는 Singapore를 기준으로 하고 있음
             if (_mainWindowModel.countryDatas.Any(x => x.Code == "SG"))
@@ -492,7 +492,7 @@ namespace MelneTra.ViewModel
            
         }
 
-        private void FinAccount()
+        private void FindAccount()
         {
             _mainWindowModel.VisibleIDX = 2;
         }

@@ -83,7 +83,7 @@ namespace MelneTra.ViewModel
                 }));
 
 
-                foreach (AppData item in IntializeAppDatas())
+                foreach (AppData item in InitializeAppDatas())
                 {
                     Module_Main._MainWindow.Dispatcher.Invoke(new Action(delegate ()
                     {
@@ -94,7 +94,7 @@ namespace MelneTra.ViewModel
                     }));
                 }
 
-                foreach (TunnelUrlData item in IntializeTunnelUrlDatas())
+                foreach (TunnelUrlData item in InitializeTunnelUrlDatas())
                 {
                     Module_Main._MainWindow.Dispatcher.Invoke(new Action(delegate ()
                     {
@@ -102,7 +102,7 @@ namespace MelneTra.ViewModel
                     }));
                 }
 
-                foreach (TunnelGroupData item in IntializeTunnelGroupDatas())
+                foreach (TunnelGroupData item in InitializeTunnelGroupDatas())
                 {
                     Module_Main._MainWindow.Dispatcher.Invoke(new Action(delegate ()
                     {
@@ -480,7 +480,7 @@ namespace MelneTra.ViewModel
             Module_Main.SaveAppDatas(AppDatas.ToList());
         }
 
-        public List<AppData> IntializeAppDatas()
+        public List<AppData> InitializeAppDatas()
         {
             List<AppData> appDatas = new List<AppData>();
             try
@@ -530,7 +530,7 @@ namespace MelneTra.ViewModel
             return appDatas;
         }
 
-        public List<TunnelGroupData> IntializeTunnelGroupDatas()
+        public List<TunnelGroupData> InitializeTunnelGroupDatas()
         {
             List<TunnelGroupData> tunnelGroupDatas = new List<TunnelGroupData>();
             try
@@ -569,7 +569,7 @@ namespace MelneTra.ViewModel
 
         }
 
-        public List<TunnelUrlData> IntializeTunnelUrlDatas()
+        public List<TunnelUrlData> InitializeTunnelUrlDatas()
         {
             List<TunnelUrlData> tunnelUrlDatas = new List<TunnelUrlData>();
             try

@@ -30,7 +30,7 @@ using MelneTra.Model;
 namespace MelneTra.ViewModel
 {
     /// <summary>
-    /// View model for the FAQ help page. OrignFAQDataList holds every entry loaded from the
+    /// View model for the FAQ help page. OriginFAQDataList holds every entry loaded from the
     /// service, and FAQDataList is the bound view that the category filter and the search rebuild
     /// from it.
     /// </summary>
@@ -91,7 +91,7 @@ namespace MelneTra.ViewModel
                 {
                     FAQDataList.Clear();
                 }));
-                foreach (FAQData faqData in OrignFAQDataList)
+                foreach (FAQData faqData in OriginFAQDataList)
                 {
                     if (cate == "")
                     {
@@ -213,11 +213,11 @@ namespace MelneTra.ViewModel
         }
 
 
-        List<FAQData> _OrignFAQDataList = new List<FAQData>();
-        public List<FAQData> OrignFAQDataList
+        List<FAQData> _OriginFAQDataList = new List<FAQData>();
+        public List<FAQData> OriginFAQDataList
         {
-            get { return _OrignFAQDataList; }
-            set { _OrignFAQDataList = value; OnPropertyChanged("OrignFAQDataList"); }
+            get { return _OriginFAQDataList; }
+            set { _OriginFAQDataList = value; OnPropertyChanged("OriginFAQDataList"); }
         }
 
         ObservableCollection<FAQData> _FAQDataList = new ObservableCollection<FAQData>();
@@ -250,7 +250,7 @@ namespace MelneTra.ViewModel
                 Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
                 {
                     // Both lists are emptied before fetching so a reload never duplicates entries.
-                    OrignFAQDataList.Clear();
+                    OriginFAQDataList.Clear();
                     FAQDataList.Clear();
                 }));
                 RepData result = APIHelper.GetMobileFAQList();
@@ -271,7 +271,7 @@ namespace MelneTra.ViewModel
                         faqData.Initialize();
                         Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
                         {
-                            OrignFAQDataList.Add(faqData);
+                            OriginFAQDataList.Add(faqData);
                             FAQDataList.Add(faqData);
                         }));
                     }
@@ -292,7 +292,7 @@ namespace MelneTra.ViewModel
             DisPoseWorker();
             Module_Main._MainWindow.Dispatcher.Invoke(new Action(() =>
             {
-                OrignFAQDataList.Clear();
+                OriginFAQDataList.Clear();
                 FAQDataList.Clear();
                 // Setting null here only clears the selection, because the toggle logic skips
                 // null.

@@ -19,10 +19,10 @@ namespace MelneTra.ViewModel
         }
 
         MyinfoData _MyinfoData = new MyinfoData();
-        string _RemaningDT = "";
+        string _RemainingDT = "";
         ObservableCollection<PaymentInfoData> _PaymentInfoDatas = new ObservableCollection<PaymentInfoData>();
         public MyinfoData MyinfoData { get { return _MyinfoData; } set { _MyinfoData = value; OnPropertyChanged("MyinfoData"); } }
-        public string RemaningDT { get { return _RemaningDT; } set { _RemaningDT = value; OnPropertyChanged("RemaningDT"); } }
+        public string RemainingDT { get { return _RemainingDT; } set { _RemainingDT = value; OnPropertyChanged("RemainingDT"); } }
         public ObservableCollection<PaymentInfoData> PaymentInfoDatas { get { return _PaymentInfoDatas; } set { _PaymentInfoDatas = value; OnPropertyChanged("PaymentInfoDatas"); } }
 
         public void Initialize()
@@ -39,7 +39,7 @@ namespace MelneTra.ViewModel
                     if (myinfoData.last_payment_info.Count > 0)
                         Module_Main.MyInfo.m_expire_datetime = myinfoData.last_payment_info[0].expire_datetime;
                     MyinfoData = myinfoData;
-                    RemaningDT = Module_Main.MyInfo.RemaningDT;
+                    RemainingDT = Module_Main.MyInfo.RemainingDT;
                 }
 
                 RepData rdPayment = APIHelper.GetMyPaymentlist();
@@ -55,7 +55,7 @@ namespace MelneTra.ViewModel
         {
             DisPoseWorker();
             MyinfoData = new MyinfoData();
-            RemaningDT = "";
+            RemainingDT = "";
             OnUIThread(() => PaymentInfoDatas.Clear());
         }
     }

@@ -60,9 +60,9 @@ namespace MelneTra.ViewModel
         private string _LatestVersion = "";
         private string _userCurrentPW = "";
         private string _userPW = "";
-        private string _userConfimPW = "";
+        private string _userConfirmPW = "";
         private string _userCurrentPWCheckedMsg = "";
-        private string _userPWConfimCheckedMsg = "";
+        private string _userPWConfirmCheckedMsg = "";
         #endregion
         #region Constructor
         public OnlineSettingViewModel(MainWindowModel mainWindowModel)
@@ -91,9 +91,9 @@ namespace MelneTra.ViewModel
                 // reopening the page never shows text typed on a previous visit.
                 userCurrentPW =
                     userPW =
-                    userConfimPW =
+                    userConfirmPW =
                     userCurrentPWCheckedMsg =
-                    userPWConfimCheckedMsg = "";
+                    userPWConfirmCheckedMsg = "";
                 // The values are assigned from the worker thread; the bindings receive
                 // PropertyChanged raised off the UI thread.
                 LoadWorker = new Thread(() => {
@@ -223,13 +223,13 @@ namespace MelneTra.ViewModel
                 OnPropertyChanged("userPW");
             }
         }
-        public string userConfimPW
+        public string userConfirmPW
         {
-            get { return _userConfimPW; }
+            get { return _userConfirmPW; }
             set
             {
-                _userConfimPW = value;
-                OnPropertyChanged("userConfimPW");
+                _userConfirmPW = value;
+                OnPropertyChanged("userConfirmPW");
             }
         }
         public string userCurrentPWCheckedMsg
@@ -241,13 +241,13 @@ namespace MelneTra.ViewModel
                 OnPropertyChanged("userCurrentPWCheckedMsg");
             }
         }
-        public string userPWConfimCheckedMsg
+        public string userPWConfirmCheckedMsg
         {
-            get { return _userPWConfimCheckedMsg; }
+            get { return _userPWConfirmCheckedMsg; }
             set
             {
-                _userPWConfimCheckedMsg = value;
-                OnPropertyChanged("userPWConfimCheckedMsg");
+                _userPWConfirmCheckedMsg = value;
+                OnPropertyChanged("userPWConfirmCheckedMsg");
             }
         }
         #endregion
@@ -400,37 +400,37 @@ namespace MelneTra.ViewModel
             else if (string.IsNullOrEmpty(userPW))
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo));
-                userPWConfimCheckedMsg = Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo);
+                userPWConfirmCheckedMsg = Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo);
             }
-            else if (string.IsNullOrEmpty(userConfimPW))
+            else if (string.IsNullOrEmpty(userConfirmPW))
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo));
-                userPWConfimCheckedMsg = Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo);
+                userPWConfirmCheckedMsg = Module_Main.resourceManager.GetString("새로운비밀번호를입력해주세요", Module_Main.cultureInfo);
             }
             else if (Module_Main.EnvironmentInfo.LoginPassword != userCurrentPW)
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("현재비밀번호를정확하게입력해주세요", Module_Main.cultureInfo));
                 userCurrentPWCheckedMsg = Module_Main.resourceManager.GetString("현재비밀번호를정확하게입력해주세요", Module_Main.cultureInfo);
             }
-            else if (userPW != userConfimPW)
+            else if (userPW != userConfirmPW)
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("PETPETS", Module_Main.cultureInfo));
-                userPWConfimCheckedMsg = Module_Main.resourceManager.GetString("PETPETS", Module_Main.cultureInfo);
+                userPWConfirmCheckedMsg = Module_Main.resourceManager.GetString("PETPETS", Module_Main.cultureInfo);
             }
-            else if (userConfimPW.Length < 8)
+            else if (userConfirmPW.Length < 8)
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo));
-                userPWConfimCheckedMsg = Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo);
+                userPWConfirmCheckedMsg = Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo);
             }
-            else if (!Module_Main.CheckEnglishNumber(userConfimPW))
+            else if (!Module_Main.CheckEnglishNumber(userConfirmPW))
             {
                 Module_Main.ShowMessageBox(null, Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo));
-                userPWConfimCheckedMsg = Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo);
+                userPWConfirmCheckedMsg = Module_Main.resourceManager.GetString("PEAL8DOTCOEAN", Module_Main.cultureInfo);
             }
             else
             {
                 // The password sent is the one stored on success, whatever is typed meanwhile.
-                string newPW = userConfimPW;
+                string newPW = userConfirmPW;
                 LoadWorker = new Thread(() =>
                 {
                     try
@@ -444,9 +444,9 @@ namespace MelneTra.ViewModel
                             Module_Main.EnvironmentInfo.LoginPassword = newPW;
                             userCurrentPW =
                                 userPW =
-                                userConfimPW =
+                                userConfirmPW =
                                 userCurrentPWCheckedMsg =
-                                userPWConfimCheckedMsg = "";
+                                userPWConfirmCheckedMsg = "";
                         }
                         // The server message is shown whether or not the change succeeded.
                         if (!string.IsNullOrEmpty(rd.Msg))

@@ -9,7 +9,7 @@ using System.Windows.Threading;
 
 namespace Tools
 {
-    public class ContorlsEvent
+    public class ControlsEvent
     {
         public const int WM_NCLBUTTONDOWN = 0xA1;
         public const int HT_CAPTION = 0x2;
@@ -54,7 +54,7 @@ namespace Tools
 
                     if (((TreeViewItem)o).HasItems)
                     {
-                        ContorlsEvent.CollapseTreeviewItems(tv, (TreeViewItem)o);
+                        ControlsEvent.CollapseTreeviewItems(tv, (TreeViewItem)o);
                     }
                 }
             }
