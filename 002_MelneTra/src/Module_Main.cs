@@ -509,10 +509,10 @@ namespace MelneTra
         public static string FriendlyName()
         {
 
-            string ProductName = HKLM_GetString(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName");
-            if (ProductName != "")
+            string windowsProductName = HKLM_GetString(@"SOFTWARE\Microsoft\Windows NT\CurrentVersion", "ProductName");
+            if (windowsProductName != "")
             {
-                return ProductName;
+                return windowsProductName;
             }
 
             return "";

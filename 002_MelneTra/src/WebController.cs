@@ -134,7 +134,7 @@ public class WebController
             string ContentsBody = string.Empty;
             if (PostData is Dictionary<string, string>)
             {
-                foreach (string Keyer in (PostData as Dictionary<string, string>).Keys) ContentsBody += Keyer + "=" + (PostData as Dictionary<string, string>)[Keyer] + "&";
+                foreach (string key in (PostData as Dictionary<string, string>).Keys) ContentsBody += key + "=" + (PostData as Dictionary<string, string>)[key] + "&";
             }
             else if (PostData is JObject)
             {
@@ -583,7 +583,7 @@ public class WebController
             string PostDataString = string.Empty;
             if (PostData is Dictionary<string, string>)
             {
-                foreach (string Keyer in (PostData as Dictionary<string, string>).Keys) PostDataString += Keyer + "=" + (PostData as Dictionary<string, string>)[Keyer] + "&";
+                foreach (string key in (PostData as Dictionary<string, string>).Keys) PostDataString += key + "=" + (PostData as Dictionary<string, string>)[key] + "&";
             }
             else if (PostData is JObject)
             {
@@ -680,7 +680,7 @@ public class WebController
             string PostData = string.Empty;
             if (POSTDATA is Dictionary<string, string>)
             {
-                foreach (string Keyer in (POSTDATA as Dictionary<string, string>).Keys) PostData += Keyer + "=" + (POSTDATA as Dictionary<string, string>)[Keyer] + "&";
+                foreach (string key in (POSTDATA as Dictionary<string, string>).Keys) PostData += key + "=" + (POSTDATA as Dictionary<string, string>)[key] + "&";
             }
             else if (POSTDATA is JObject)
             {
@@ -774,7 +774,7 @@ public class WebController
             string PostData = string.Empty;
             if (POSTDATA is Dictionary<string, string>)
             {
-                foreach (string Keyer in (POSTDATA as Dictionary<string, string>).Keys) PostData += Keyer + "=" + (POSTDATA as Dictionary<string, string>)[Keyer] + "&";
+                foreach (string key in (POSTDATA as Dictionary<string, string>).Keys) PostData += key + "=" + (POSTDATA as Dictionary<string, string>)[key] + "&";
             }
             else if (POSTDATA is JObject)
             {

@@ -87,18 +87,18 @@ namespace MelneTra.Model
             // Unescapes "\;" to ";", then HTML-decodes before parsing, so entity-escaped markup is
             // parsed as real tags.
             tempdoc.LoadHtml(HttpUtility.HtmlDecode(this.DisplayContent.Replace(@"\;", @";")));
-            string ss = string.Empty;
+            string plainText = string.Empty;
             // Keeps only the text of <p> elements, one per line, decoded a second time. Content
             // with no <p> ends up empty.
             if (tempdoc.DocumentNode.SelectSingleNode("//p") != null)
             {
                 for (int ii = 0; ii < tempdoc.DocumentNode.SelectNodes("//p").Count; ii++)
                 {
-                    ss += HttpUtility.HtmlDecode(tempdoc.DocumentNode.SelectNodes("//p")[ii].InnerText.Trim()) + "\r\n";
+                    plainText += HttpUtility.HtmlDecode(tempdoc.DocumentNode.SelectNodes("//p")[ii].InnerText.Trim()) + "\r\n";
                 }
             }
 
-            this.DisplayContent = ss.Trim();
+            this.DisplayContent = plainText.Trim();
 
             DateTime datevalue = DateTime.Now;
             // Reformats the date to yyyy.MM.dd only when it parses; otherwise the raw string is

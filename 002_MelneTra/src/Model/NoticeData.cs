@@ -107,23 +107,23 @@ namespace MelneTra.Model
             // Same unescape-and-decode step as in FAQData, so the <p> and <img> lookups see real
             // markup.
             tempdoc.LoadHtml(HttpUtility.HtmlDecode(this.DisplayContent.Replace(@"\;", @";")));
-            string ss = string.Empty;
+            string plainText = string.Empty;
             // Only <p> text survives in DisplayContent; content with no <p> gives an empty
             // summary.
             if (tempdoc.DocumentNode.SelectSingleNode("//p") != null)
             {
                 for (int ii = 0; ii < tempdoc.DocumentNode.SelectNodes("//p").Count; ii++)
                 {
-                    ss += HttpUtility.HtmlDecode(tempdoc.DocumentNode.SelectNodes("//p")[ii].InnerText.Trim()) + "\r\n";
+                    plainText += HttpUtility.HtmlDecode(tempdoc.DocumentNode.SelectNodes("//p")[ii].InnerText.Trim()) + "\r\n";
                 }
             }
 
-            this.DisplayContent = ss.Trim();
+            this.DisplayContent = plainText.Trim();
             // contains(@src,'') matches any img that has a src, so the first such image is taken.
             // Its src is appended to GetServiceHost(""), which suits only relative paths.
             this.ImagePath = tempdoc.DocumentNode.SelectSingleNode("//img[contains(@src,'')]") != null ? APIHelper.GetServiceHost("") + tempdoc.DocumentNode.SelectSingleNode("//img[contains(@src,'')]").Attributes["src"].Value : "";
             // The image flag follows ImagePath and is true only when an image was found.
-            this.IsImage = string.IsNullOrEmpty(this.ImagePath) ? false : true;
+            this.IsImage = !string.IsNullOrEmpty(this.ImagePath);
 
             DateTime datevalue = DateTime.Now;
             // Dates that do not parse keep their server format.

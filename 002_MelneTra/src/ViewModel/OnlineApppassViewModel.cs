@@ -536,7 +536,7 @@ namespace MelneTra.ViewModel
             try
             {
                 RepData repData = APIHelper.GetTunnelingIPlist();
-                List<TunnelGroupData> LoadTunnelGroupDatas = Module_Main.LoadTunnelGroupDatas();
+                List<TunnelGroupData> savedTunnelGroupDatas = Module_Main.LoadTunnelGroupDatas();
 
                 // Logout is started when the server reports it, but the returned group list is
                 // still filled in afterwards.
@@ -550,7 +550,7 @@ namespace MelneTra.ViewModel
                     // A group from the server is shown as checked only if a saved group with the
                     // same Name was checked. Saved groups the server no longer returns are
                     // dropped.
-                    if(LoadTunnelGroupDatas.Any(x=>x.Name == tunnelGroupData.Name && x.IsChecked))
+                    if(savedTunnelGroupDatas.Any(x=>x.Name == tunnelGroupData.Name && x.IsChecked))
                     {
                         tunnelGroupData.IsChecked = true;
                     }

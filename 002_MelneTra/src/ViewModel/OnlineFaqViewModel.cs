@@ -148,10 +148,10 @@ namespace MelneTra.ViewModel
                     // answer are checked in lower, upper and original case.
                     VisibleSubIDX = VisibleSubIDX;
                     var results = FAQDataList
-                    .Select(Emp => new { Emp, ename = Emp.DisplayTitle }).Select(a => new { ez = a, ename2 = a.Emp.DisplayContent })
-                    .Where(a => a.ez.ename.ToLower().Contains(lower) || a.ez.ename.ToUpper().Contains(upper) || a.ez.ename.Contains(txtOrig)
-                    || a.ename2.ToLower().Contains(lower) || a.ename2.ToUpper().Contains(upper) || a.ename2.Contains(txtOrig))
-                    .Select(a => a.ez.Emp);
+                    .Select(faqData => new { faqData, title = faqData.DisplayTitle }).Select(a => new { withTitle = a, content = a.faqData.DisplayContent })
+                    .Where(a => a.withTitle.title.ToLower().Contains(lower) || a.withTitle.title.ToUpper().Contains(upper) || a.withTitle.title.Contains(txtOrig)
+                    || a.content.ToLower().Contains(lower) || a.content.ToUpper().Contains(upper) || a.content.Contains(txtOrig))
+                    .Select(a => a.withTitle.faqData);
 
                     // The matches are copied into a list before FAQDataList is cleared. The query
                     // is lazy and reads FAQDataList, so clearing first would leave it with nothing
