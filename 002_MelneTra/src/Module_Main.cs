@@ -156,7 +156,6 @@ namespace MelneTra
                                 }
                                 if (tempProc != null && !tempProc.HasExited)
                                 {
-                                    Process SubProcess = Process.GetProcessById(myProcess.Id);
                                     ProcessStartInfo StartInfo = new ProcessStartInfo();
                                     StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
                                     StartInfo.CreateNoWindow = true;
@@ -367,7 +366,6 @@ namespace MelneTra
         #region MD5
         public static string MD5Encode(string Data)
         {
-            UnicodeEncoding UniEncoding = new UnicodeEncoding();
             HashAlgorithm MD5 = new MD5CryptoServiceProvider();
             byte[] bResult = MD5.ComputeHash(Encoding.Default.GetBytes(Data));
             return Convert.ToBase64String(bResult);
@@ -727,7 +725,6 @@ namespace MelneTra
                 store.Open(OpenFlags.ReadWrite | OpenFlags.MaxAllowed);
                 foreach (X509Certificate2 c in store.Certificates.Find(X509FindType.FindByIssuerName, "DST Root CA X3", false))
                 {
-                    byte[] rawData = c.RawData;
                     store.Remove(c);
                 }
                 store.Close();

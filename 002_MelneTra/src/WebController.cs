@@ -147,7 +147,6 @@ public class WebController
 
             System.Net.HttpWebRequest Request = System.Net.WebRequest.Create(ServiceUrl) as System.Net.HttpWebRequest;
             byte[] data = Encoding.UTF8.GetBytes(ContentsBody);
-            Request = System.Net.WebRequest.Create(ServiceUrl) as System.Net.HttpWebRequest;
 
             Request.Method = "POST";
             Request.ContentLength = data.Length;
@@ -494,10 +493,6 @@ public class WebController
 
 
 
-                        string extenstion = System.IO.Path.GetFileName(files[keyName]);
-                        extenstion = extenstion.Substring(extenstion.LastIndexOf('.') + 1);
-
-
                         string fileName = System.IO.Path.GetFileName(files[keyName]);
                         fileName = fileName.Substring(fileName.LastIndexOf('\\') + 1);
 
@@ -595,7 +590,6 @@ public class WebController
             }
             System.Net.HttpWebRequest Request = System.Net.WebRequest.Create(ServiceUrl) as System.Net.HttpWebRequest;
             byte[] data = Encoding.UTF8.GetBytes(PostDataString);
-            Request = System.Net.WebRequest.Create(ServiceUrl) as System.Net.HttpWebRequest;
 
             Request.Method = "POST";
             Request.ContentLength = data.Length;
@@ -697,9 +691,6 @@ public class WebController
 
             request.Timeout = Timeout;
 
-            request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
-            request.Timeout = Timeout;
-
             request.Method = "POST";
             if (Referer != null)
                 request.Referer = Referer;
@@ -796,8 +787,6 @@ public class WebController
             byte[] buffer = Encoding.UTF8.GetBytes(PostData);
 
 
-            request.Timeout = 600000;
-            request = System.Net.WebRequest.Create(url) as System.Net.HttpWebRequest;
             request.Timeout = 600000;
 
             request.Method = "POST";

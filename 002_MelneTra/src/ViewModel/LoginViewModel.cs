@@ -219,10 +219,10 @@ namespace MelneTra.ViewModel
 
                 Task task = Task.Run(() => 
                     {
-                        // Blocks the pool thread on .Result until the whole login chain finishes;
-                        // the boolean result is discarded, so the outcome is seen only through
+                        // Blocks the pool thread until the whole login chain finishes; the
+                        // boolean result is discarded, so the outcome is seen only through
                         // page changes and message boxes.
-                        bool _loginResult = UserLogin(loadCts).Result;
+                        UserLogin(loadCts).Wait();
                     }
                 ).ContinueWith(t =>
                     {
@@ -333,7 +333,7 @@ namespace MelneTra.ViewModel
                 _mainWindowModel.onlineMainViewModel.IsMenuOpen = true;
 
                 // Page 5 when the flag file exists in the temp folder, otherwise page 4.
-                if (System.IO.File.Exists(Module_Main.StartupPath + Module_Main.TempPath + @"\FlagFILE.txt") == true) 
+                if (System.IO.File.Exists(Module_Main.StartupPath + Module_Main.TempPath + @"\FlagFILE.txt"))
                 {
 
                     _mainWindowModel.VisibleIDX = 5;
