@@ -46,15 +46,15 @@ namespace Tools
 
             foreach (object i in Item.Items)
             {
-                DependencyObject o = Item.ItemContainerGenerator.ContainerFromItem(i);
+                TreeViewItem o = (TreeViewItem)Item.ItemContainerGenerator.ContainerFromItem(i);
 
                 if (o != null)
                 {
-                    ((TreeViewItem)o).IsExpanded = false;
+                    o.IsExpanded = false;
 
-                    if (((TreeViewItem)o).HasItems)
+                    if (o.HasItems)
                     {
-                        ControlsEvent.CollapseTreeviewItems(tv, (TreeViewItem)o);
+                        ControlsEvent.CollapseTreeviewItems(tv, o);
                     }
                 }
             }
