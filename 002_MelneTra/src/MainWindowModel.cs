@@ -82,7 +82,7 @@ namespace MelneTra
             PageViewModels.Add(onlineTutorialViewModel = new OnlineTutorialViewModel(this));
         }
 
-        #region ChageMainView commands
+        #region ChangeMainView commands
 
         private ICommand _changePageCommand;
         public ICommand ChangePageCommand

@@ -265,8 +265,8 @@ namespace MelneTra.ViewModel
             IsVisibleServerList = false;
         }
         /// <summary>
-        /// Opens main view 4 and deletes the flag file; without that file the tutorial is
-        /// presumably not shown again, and a missing file is simply skipped.
+        /// Opens main view 4 and deletes the flag file; without that file the next login goes to
+        /// page 4 instead of the tutorial, and a missing file is simply skipped.
         /// </summary>
         public void Seq4Cmd()
         {
